@@ -58,9 +58,9 @@ public class CameraFadingTipsScript : MonoBehaviour
 			if(loader!=0) if(Screen.width==480) GUI.DrawTexture(new Rect(Screen.width/2-32, Screen.height/2-32, 64, 64), loadingTexture); else GUI.DrawTexture(new Rect(Screen.width/2-64, Screen.height/2-64, 128, 128), loadingTexture);
 
 
-			// Tip 0 and any value outside 1 to 5 fall back to tips1, so tips0 is never drawn.
+			// Tip 0 and any value outside 1 to 5 draw tips0.
 			if(tips!=0){
-				Texture2D icon=tips1;
+				Texture2D icon=tips0;
 				if(currentTip==1) icon=tips1;
 				else if(currentTip==2) icon=tips2;
 				else if(currentTip==3) icon=tips3;
