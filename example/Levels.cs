@@ -121,16 +121,17 @@ public static partial class Levels
 
 	/// <summary>
 	/// Every art or sound field still empty gets a blank placeholder named after the field: a
-	/// clip, a texture, a material, or for a Transform a blank object under the script's own.
+	/// clip (owner.field where an owner is given), a texture, a material, or for a Transform a
+	/// blank object under the script's own.
 	/// </summary>
-	private static void Fill(Component script)
+	private static void Fill(Component script, string owner = null)
 	{
 		foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
 			if (field.GetValue(script) != null)
 				continue;
 			if (field.FieldType == typeof(AudioClip))
-				field.SetValue(script, new AudioClip(field.Name, 1f));
+				field.SetValue(script, new AudioClip(owner == null ? field.Name : owner + "." + field.Name, 1f));
 			else if (field.FieldType == typeof(Texture2D))
 				field.SetValue(script, new Texture2D(field.Name));
 			else if (field.FieldType == typeof(Material))

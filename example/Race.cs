@@ -57,7 +57,8 @@ public static partial class Levels
 
 	/// <summary>
 	/// Module n: renderers a_n and g_n, and p_n holding the road as a straight strip along local
-	/// -z, its first half of vertices the edge at x -15, its second half the edge at x +15.
+	/// -z, its first half of vertices the edge at x -25, its second half the edge at x +25: the
+	/// five lanes stand 10 apart, wider than an obstacle's reach.
 	/// </summary>
 	private static void RoadModule(int n)
 	{
@@ -72,8 +73,8 @@ public static partial class Levels
 		mesh.normals = new Vector3[pairs * 2];
 		for (int i = 0; i < pairs; i++)
 		{
-			mesh.vertices[i] = new Vector3(-15f, 0f, -5f * i);
-			mesh.vertices[pairs + i] = new Vector3(15f, 0f, -5f * i);
+			mesh.vertices[i] = new Vector3(-25f, 0f, -5f * i);
+			mesh.vertices[pairs + i] = new Vector3(25f, 0f, -5f * i);
 			mesh.normals[i] = mesh.normals[pairs + i] = Vector3.up;
 		}
 		((MeshFilter)path.AddComponent(typeof(MeshFilter))).mesh = mesh;
@@ -99,7 +100,7 @@ public static partial class Levels
 		type.GetField("car").SetValue(script, car);
 		if (type.GetField("hud") != null)
 			type.GetField("hud").SetValue(script, hud);
-		Fill(script);
+		Fill(script, name);
 		return prefab.transform;
 	}
 
@@ -219,7 +220,7 @@ public static partial class Levels
 	private static GameObject Beside(string name, int slot)
 	{
 		GameObject placeholder = Blank(name, null);
-		placeholder.transform.localPosition = new Vector3(25f, 0f, -10f * slot);
+		placeholder.transform.localPosition = new Vector3(40f, 0f, -10f * slot);
 		return placeholder;
 	}
 }

@@ -1442,10 +1442,10 @@ public class CarScript2 : MonoBehaviour
                 if (!(obj3 is MeshFilter))
                     obj3 = RuntimeServices.Coerce(obj3, typeof(MeshFilter));
                 meshFilter = (MeshFilter)obj3;
-                // Unlike smoothPointOnTrack, negative progress here is mirrored from the end of
-                // the previous road (half-1 minus num) instead of being offset. Before any
-                // previous road exists it is clamped to 0.
-                num = (meshFilter.mesh.vertices.Length / 2) - 1 - num;
+                // As in smoothPointOnTrack, negative progress is read back from the end of the
+                // previous road (half-1 plus num). Before any previous road exists it is clamped
+                // to 0.
+                num = (meshFilter.mesh.vertices.Length / 2) - 1 + num;
             }
             else
                 num = 0f;
@@ -2184,10 +2184,11 @@ public class CarScript2 : MonoBehaviour
                 progress -= 0.0004f;
             else if (!((turbo >= 0.1f)) && (transitionModule.gameObject != level))
                 progress -= energyDecrement;
-            // The transition module refills energy up to 0.2 at 0.025 per frame.
-            if ((transitionModule.gameObject == level) && !((progress >= 0.2f)))
-                progress += 0.025f;
         }
+
+        // The transition module refills energy up to 0.2 at 0.025 per frame.
+        if ((transitionModule.gameObject == level) && !((progress >= 0.2f)))
+            progress += 0.025f;
 
         if (!((meters <= highScore)))
         {

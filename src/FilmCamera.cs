@@ -14,10 +14,9 @@ public class FilmCamera : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
-		// Raises the camera by 15 units every frame, so its height keeps growing while it keeps
-		// looking at the car.
+		// Holds the camera 15 units above the car while it keeps looking at the car.
 		Vector3 moveCam=transform.position;
-		moveCam.y=transform.position.y+15;
+		moveCam.y=car.position.y+15;
 		transform.position=moveCam;
 		transform.LookAt(car);
 		// About once in 60 frames a new target between 10 and 39 is picked, since the int Range

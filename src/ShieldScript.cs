@@ -16,9 +16,9 @@ public class ShieldScript : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {       
-            // Scale is recomputed from CarScript.turbo every frame: turbo 0 collapses the shield,
+            // Scale is recomputed from CarScript2.turbo every frame: turbo 0 collapses the shield,
             // and 1 gives the editor size.
-            transform.localScale  = new Vector3(CarScript.turbo * backupScale.x, CarScript.turbo * backupScale.y, CarScript.turbo * backupScale.z);
+            transform.localScale  = new Vector3(CarScript2.turbo * backupScale.x, CarScript2.turbo * backupScale.y, CarScript2.turbo * backupScale.z);
     	    transform.Rotate(10,0,0);
     }
 

@@ -27,8 +27,8 @@ public class SteeringWheelsScript : MonoBehaviour
 
         stNorm = CarScript2.steeringInput;
 
-        // Always 10% of the current input, no smoothing across frames.
-        steer = Mathf.Lerp(0, stNorm, 0.1f);
+        // Eases 10% of the way toward the current input each frame.
+        steer = Mathf.Lerp(steer, stNorm, 0.1f);
 
         float lostatus = steer * -10 + steerBase;
 

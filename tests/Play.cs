@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -9,9 +11,11 @@ static class Play
 {
 	private static StringWriter log;
 
-	public static void Start(int level)
+	public static void Start(int level, Action builder = null)
 	{
 		Levels.Register();
+		if (builder != null)
+			Engine.SetBuilder(level, builder);
 		log = new StringWriter();
 		Engine.Out = log;
 		UnityEngine.Random.seed = 7;
@@ -42,5 +46,29 @@ static class Play
 	public static Vector4 Shader(string name, string property)
 	{
 		return Find(name).renderer.material.GetVector(property);
+	}
+
+	public static CarScript2 Car
+	{
+		get { return (CarScript2)GameObject.Find("Car").GetComponent(typeof(CarScript2)); }
+	}
+
+	/// <summary>
+	/// What the race holds in a private field, such as the rows it has placed.
+	/// </summary>
+	public static object Private(object script, string field)
+	{
+		return script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+	}
+
+	/// <summary>
+	/// A copy of the prefab one frame's drive ahead of the car, where the car meets it next frame.
+	/// </summary>
+	public static Transform Drop(string prefab)
+	{
+		Transform car = Find("Car");
+		Transform item = (Transform)UnityEngine.Object.Instantiate(Find(prefab));
+		item.position = car.position + car.forward * 3f;
+		return item;
 	}
 }

@@ -85,7 +85,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if (field.IsNotSerialized || field.IsInitOnly)
+					if ((field.Attributes & (FieldAttributes.NotSerialized | FieldAttributes.InitOnly)) != 0)
 						continue;
 					Type fieldType = field.FieldType;
 					if (!fieldType.IsValueType && fieldType != typeof(string) && !typeof(Object).IsAssignableFrom(fieldType))
