@@ -6,12 +6,15 @@ public static partial class Levels
 {
 	/// <summary>
 	/// Level 2: the car and all it drives. With olderCar the car runs CarScript, the older
-	/// controller, on the same road modules in place of CarScript2.
+	/// controller, on the same road modules in place of CarScript2. The car's script comes first,
+	/// so what follows the car sees where it stands in the same frame.
 	/// </summary>
 	public static void Race(bool olderCar)
 	{
 		Camera camera = MainCamera(typeof(CameraFadingScript));
 		GameObject car = new GameObject("Car");
+		CarScript older = olderCar ? Script<CarScript>(car) : null;
+		CarScript2 script = olderCar ? null : Script<CarScript2>(car);
 		for (int n = 1; n <= 10; n++)
 			RoadModule(n);
 		for (int n = 1; n <= 10; n++)
@@ -31,13 +34,11 @@ public static partial class Levels
 		SceneryBehaviours(camera.transform);
 		if (olderCar)
 		{
-			CarScript older = Script<CarScript>(car);
 			older.mainCamera = camera;
 			older.obstacle1 = obstacle;
 			older.turboBonus = boost;
 			return;
 		}
-		CarScript2 script = Script<CarScript2>(car);
 		script.mainCamera = camera;
 		script.asset = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, script.fileName)));
 		script.asset.name = script.fileName;

@@ -191,12 +191,13 @@ public class RaceScreensTests
 		Play.Start(2);
 		HUDScript hud = (HUDScript)GameObject.Find("HUD").GetComponent(typeof(HUDScript));
 		Play.Type("wait 1");
-		CarScript2.meters = 1234.5f;
+		CarScript2.meters = 1234f;
 		CarScript2.progress = 0.9f;
 		Play.Type("wait 1");
+		int shown = (int)CarScript2.meters;
 		AssertNear(new Vector4(0f, 0f, 0f, 0f), Shown(hud.number0));
 		AssertNear(Glyph(1), Shown(hud.number1));
-		AssertNear(Glyph(4), Shown(hud.number4));
+		AssertNear(Glyph(shown % 10), Shown(hud.number4));
 		Assert.True(hud.numberDot.renderer.enabled);
 		Assert.True(hud.number6.renderer.enabled);
 		CarScript2.meters = 56f;
@@ -218,7 +219,7 @@ public class RaceScreensTests
 		AssertNear(Glyph(2), Shown(hud.number1p));
 		CarScript2.turbo = 2f;
 		Play.Type("wait 1");
-		Assert.Equal(1.5f, hud.transform.localScale.x, 3);
+		Assert.Equal(1f + CarScript2.turbo * 0.25f, hud.transform.localScale.x, 3);
 
 		Play.Type("wait 100", "click 500 400", "wait 1");
 		Assert.True(hud.pauseObj.GetChild(0).renderer.enabled);
@@ -231,5 +232,57 @@ public class RaceScreensTests
 		Play.Type("wait 2");
 		Assert.False(hud.number4.renderer.enabled);
 		Assert.False(hud.numberDot.renderer.enabled);
+	}
+
+	[Fact]
+	public void TheTutorialCountsEnergiesOnTheHudAndAtTwentySaysWellDoneAndStartsTheRaceAgain()
+	{
+		CarScript2.tutorial = 1;
+		try
+		{
+			Play.Start(2);
+			HUDScript hud = (HUDScript)GameObject.Find("HUD").GetComponent(typeof(HUDScript));
+			Play.Type("wait 1");
+			Assert.Contains("label Tutorial: Take 10 energies consecutively!", GUI.draws[GUI.draws.Count - 1]);
+			for (int frame = 0; CarScript2.tutorialProgress == 0 && frame < 400; frame++)
+				Play.Type("wait 1");
+			Play.Type("wait 1");
+			Assert.Equal(1, CarScript2.tutorialProgress);
+			AssertNear(Glyph(1), Shown(hud.number4));
+			Assert.False(hud.number5.renderer.enabled);
+			Assert.Equal(0f, CarScript2.meters);
+			CarScript2.tutorialProgress = 19;
+			for (int frame = 0; CarScript2.tutorialProgress == 19 && frame < 400; frame++)
+				Play.Type("wait 1");
+			Play.Type("wait 1");
+			Assert.Contains("label WELL DONE!", GUI.draws[GUI.draws.Count - 1]);
+			Assert.Equal(0, CarScript2.tutorial);
+			Play.ClearLog();
+			Play.Type("wait 125");
+			Assert.Contains("load level 2", Play.Log);
+		}
+		finally
+		{
+			CarScript2.tutorial = 0;
+		}
+	}
+
+	[Fact]
+	public void SigningInPostsTheRunsMetersAndAnUnloadedScenesHandlersAreGone()
+	{
+		Play.Start(2);
+		Play.Type("wait 100");
+		FacebookEventManager.onLoginSuccess();
+		Assert.Contains("post Tordavik208 | http://share.example/game/sharing.png | ", Play.Log);
+		Assert.Contains("Il tuo punteggio é " + CarScript2.meters.ToString(System.Globalization.CultureInfo.InvariantCulture) + " metri", Play.Log);
+		Application.LoadLevel(1);
+		Play.Type("wait 2");
+		Play.ClearLog();
+		FacebookEventManager.onLoginSuccess();
+		Assert.Single(Play.Log.Split('\n'), line => line.StartsWith("post "));
+		Assert.Contains("Sto giocando", Play.Log);
+		Application.LoadLevel(5);
+		Play.Type("wait 1");
+		Assert.Null(FacebookEventManager.onLoginSuccess);
 	}
 }

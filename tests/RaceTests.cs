@@ -162,4 +162,38 @@ public class RaceTests
 		Assert.True(matrixRows > 25);
 		Assert.Equal(2, matrix);
 	}
+
+	[Fact]
+	public void TheOlderCarDrivesTheChainedModulesSteersAfterItsCountdownAndPlacesObstaclesAndBonusesAhead()
+	{
+		Play.Start(2, delegate { Levels.Race(true); });
+		Play.Type("axis Horizontal 1", "wait 1");
+		Transform car = Play.Find("Car");
+		Vector3 last = car.position;
+		for (int frame = 1; frame < 900; frame++)
+		{
+			Play.Type("wait 1");
+			Assert.True(Vector3.Distance(car.position, last) < 5f);
+			Assert.True(car.up.y > 0.99f);
+			last = car.position;
+			if (frame < 700)
+			{
+				Assert.Equal(0f, car.position.x, 3);
+				Assert.Equal(0, CarScript.obstaclesBuffer.Count);
+			}
+		}
+		Assert.True(car.position.z < -2000f);
+		Assert.InRange(Mathf.Abs(car.position.x), 5f, 12.5f);
+		Assert.Equal(6, CarScript.obstaclesBuffer.Count);
+		for (int i = 0; i < 6; i++)
+		{
+			Transform placed = (Transform)CarScript.obstaclesBuffer[i];
+			Assert.Contains(placed.name, new[] { "obstacleObject(Clone)", "boostObject(Clone)" });
+			Assert.True(placed.position.z < car.position.z);
+			Assert.InRange(placed.position.x, -25f, 25f);
+		}
+		Transform camera = new GameObject("chase").transform;
+		CarScript.setCamera(camera, car);
+		Assert.InRange(camera.position.z - car.position.z, 2f, 8f);
+	}
 }
