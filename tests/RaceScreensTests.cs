@@ -18,7 +18,7 @@ public class RaceScreensTests
 
 	private static void AssertNear(Vector4 expected, Vector4 actual)
 	{
-		Assert.True(Mathf.Abs(expected.x - actual.x) + Mathf.Abs(expected.y - actual.y) + Mathf.Abs(expected.z - actual.z) + Mathf.Abs(expected.w - actual.w) < 0.002f, expected + " != " + actual);
+		Assert.Equal(new[] { expected.x, expected.y, expected.z, expected.w }, new[] { actual.x, actual.y, actual.z, actual.w }, (a, b) => Mathf.Abs(a - b) < 0.001f);
 	}
 
 	[Fact]

@@ -22,7 +22,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
 	}
 
 	public class Camera : Behaviour
@@ -88,7 +87,6 @@ namespace UnityEngine
 				{
 					nearest = near;
 					hitInfo.collider = collider;
-					hitInfo.distance = near * direction.magnitude;
 				}
 			}
 			return hitInfo.collider != null;

@@ -32,10 +32,9 @@ namespace UnityEngine
 		private static readonly List<Routine> routines = new List<Routine>();
 		private static readonly List<GameObject> doomed = new List<GameObject>();
 		private static int pendingLevel = -1;
+		private static int frameCount;
 
 		public static TextWriter Out = Console.Out;
-
-		public static int frameCount { get; private set; }
 
 		public static void Log(string line)
 		{
@@ -287,8 +286,7 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch

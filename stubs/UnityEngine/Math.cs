@@ -91,11 +91,6 @@ namespace UnityEngine
 				return 0f;
 			return (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / lengths, -1f, 1f)) * 180.0 / Math.PI);
 		}
-
-		public override string ToString()
-		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-		}
 	}
 
 	public struct Vector4
@@ -117,11 +112,6 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp01(t);
 			return new Vector4(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F4}, {1:F4}, {2:F4}, {3:F4})", x, y, z, w);
 		}
 	}
 

@@ -98,11 +98,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public class GameObject : Object
@@ -283,8 +278,6 @@ namespace UnityEngine
 					value.children.Add(this);
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index)
 		{
