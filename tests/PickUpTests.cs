@@ -16,14 +16,11 @@ public class PickUpTests
 	}
 
 	/// <summary>
-	/// True once the HUD was told to flash since the last look.
+	/// True when the HUD was told to flash this frame; it eases away from 2 on every frame after.
 	/// </summary>
 	private static bool HudFlashed()
 	{
-		HUDScript hud = (HUDScript)GameObject.Find("HUD").GetComponent(typeof(HUDScript));
-		bool flashed = (float)Play.Private(hud, "hudOpacity") == 2f;
-		hud.GetType().GetField("hudOpacity", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(hud, 1f);
-		return flashed;
+		return (float)Play.Private(GameObject.Find("HUD").GetComponent(typeof(HUDScript)), "hudOpacity") == 2f;
 	}
 
 	[Fact]
