@@ -26,6 +26,7 @@ public static partial class Levels
 		Transform energy = Prefab("energyObject", typeof(EnergyScript), 1, car.transform, hud, 1);
 		Transform boost = Prefab("boostObject", typeof(TurboBonusScript), 2, car.transform, hud, 1);
 		Transform fullEnergy = Prefab("fullEnergyObject", typeof(FullEnergyScript), 3, car.transform, hud, 1);
+		((FullEnergyScript)fullEnergy.GetComponent(typeof(FullEnergyScript))).collisionRange = 8f;
 		Transform explosion = Prefab("explosionObject", typeof(ExplosionScript), 4, car.transform, hud, 1);
 		Transform pause = PauseMenu(camera.transform);
 		GameOverScreen(camera.transform);

@@ -58,7 +58,9 @@ public class PickUpTests
 		Assert.True(HudFlashed());
 		Assert.Equal(new Vector4(0f, 4f, 0f, 1f), Play.Car.linesColor);
 		Assert.Contains("play boostObject.sound", Play.Log);
+		// A row hangs full energy 7 above the road, 6.5 above the car riding in its lane.
 		Transform full = Play.Drop("fullEnergyObject");
+		full.position += Play.Find("Car").up * 6.5f;
 		Play.Type("wait 1");
 		Assert.Equal(1f, CarScript2.progress);
 		Assert.Equal(1f, CarScript2.shadingOverride);
