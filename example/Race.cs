@@ -181,13 +181,11 @@ public static partial class Levels
 		FilmCamera filmCamera = Script<FilmCamera>(film);
 		filmCamera.car = car;
 		filmCamera.cam = (Camera)film.GetComponent(typeof(Camera));
-		// The rig turns on the car; its camera stands back from it, aimed at it.
-		GameObject orbit = new GameObject("rotateCameraRig");
-		orbit.transform.parent = car;
+		// It rides with the car, standing back from it, aimed at it.
+		GameObject orbit = RigCamera("rotateCamera", car);
+		orbit.transform.localPosition = new Vector3(0f, 5f, -20f);
+		orbit.transform.LookAt(car);
 		Script<RotateCamera>(orbit).car = car;
-		GameObject orbitCamera = RigCamera("rotateCamera", orbit.transform);
-		orbitCamera.transform.localPosition = new Vector3(0f, 5f, -20f);
-		orbitCamera.transform.LookAt(car);
 	}
 
 	private static GameObject RigCamera(string name, Transform parent)

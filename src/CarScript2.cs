@@ -1864,7 +1864,7 @@ public class CarScript2 : MonoBehaviour
         {
             engineSource.Stop();
             if (!accelerationSource.isPlaying)
-                PlayAudioClip2(accelerationSound, transform.position, 1f);
+                accelerationSource.Play();
         }
         else if (!engineSource.isPlaying && !accelerationSource.isPlaying)
         {
@@ -2132,7 +2132,7 @@ public class CarScript2 : MonoBehaviour
         }
 
         targetSaturationBuffer = Mathf.Lerp(targetSaturationBuffer, num2, 0.3f);
-        carModel.renderer.sharedMaterial.SetFloat("_Saturation", num2);
+        carModel.renderer.sharedMaterial.SetFloat("_Saturation", targetSaturationBuffer);
         carModel.renderer.material.SetFloat("_Offset",
                 ((((0.15923567f * glowAnimation) * 1f) * gameOverRallenty) * (1f + turbo)));
         glowAnimation += 0.1f;

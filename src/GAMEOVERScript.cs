@@ -221,7 +221,7 @@ public class GAMEOVERScript : MonoBehaviour {
 				// then quit, view208, share and restart, with the score entries following.
 				if (highScore.localPosition.x < highScorePos.x + 8) score.localPosition = Vector3.Lerp(score.localPosition, scorePos, iveSeenBetter);
 				if (quit.localScale.x > quitScale.x - 0.1f) highScore.localPosition = Vector3.Lerp(highScore.localPosition, highScorePos, iveSeenBetter);
-				if (plane.localScale.x > 0.9f) quit.localScale = Vector3.Lerp(quit.localScale, quitScale, iveSeenBetter);
+				if (plane.localScale.z > 0.9f) quit.localScale = Vector3.Lerp(quit.localScale, quitScale, iveSeenBetter);
 				if (quit.localScale.x > quitScale.x - 0.1f) view208.localScale = Vector3.Lerp(view208.localScale, view208Scale, iveSeenBetter);
 				if (view208.localScale.x > view208Scale.x - 0.1f) share.localScale = Vector3.Lerp(share.localScale, shareScale, iveSeenBetter);
 				if (share.localScale.x > shareScale.x - 0.1f) restart.localScale = Vector3.Lerp(restart.localScale, buttonsScale, iveSeenBetter);
@@ -258,7 +258,7 @@ public class GAMEOVERScript : MonoBehaviour {
 	
 	public virtual void  Close (){
 		// A zero z scale flattens the plane; Update grows it back to 1 and the quit button waits
-		// for x above 0.9.
+		// for z above 0.9.
 		plane.localScale = new Vector3(1,1,0);
 		restart.localScale = new Vector3(0,0,0);
 		share.localScale = new Vector3(0,0,0);

@@ -189,15 +189,15 @@ public class HUDScript : MonoBehaviour
 				number5.renderer .enabled = false;
 				number6.renderer .enabled = false;
 			}
-			else 
+			else if (CarScript2.gameOver == 0)
 			{
 				number5.renderer .enabled = true;
 				number6.renderer .enabled = true;
 				number5.renderer .material.SetVector("_UVScaleTranslate", new Vector4(0.1111f, 0.1111f, 0.5555f, 0.7778f));
 				number6.renderer .material.SetVector("_UVScaleTranslate", new Vector4(0.1111f, 0.1111f, 0f, 0.6667f));
 			}
-			// The dot appears only from 1000 up, acting as a thousands separator.
-			if (displayValue > 999)
+			// The dot appears only from 1000 up, as a thousands separator, and not at game over.
+			if (displayValue > 999 && CarScript2.gameOver == 0)
 			{
 				numberDot.renderer .material.SetVector("_UVScaleTranslate", new Vector4(0.1111f, 0.1111f, 0.4444f, 0.7778f));
 				numberDot.renderer .enabled = true;

@@ -206,8 +206,8 @@ public class MainMenuScript : MonoBehaviour
 		if(alphaAnimation<0.5f){
 			// The cosine times a%2 blanks odd tenths, so the first half of the intro flickers on
 			// and off.
-			neon.renderer.material.SetFloat("_Shading",(Mathf.Cos(alphaAnimation*3.14f*3f+3.14f)*0.5f+0.5f)*a%2);
-			auto.renderer.material.SetFloat("_Shading",(Mathf.Cos(alphaAnimation*3.14f*3f+3.14f)*0.5f+0.5f)*a%2);
+			neon.renderer.material.SetFloat("_Shading",(Mathf.Cos(alphaAnimation*3.14f*3f+3.14f)*0.5f+0.5f)*(a%2));
+			auto.renderer.material.SetFloat("_Shading",(Mathf.Cos(alphaAnimation*3.14f*3f+3.14f)*0.5f+0.5f)*(a%2));
 		}else{
 			neonAnimation+=0.01f;
 			neon.renderer.material.SetFloat("_Shading",Mathf.Cos(neonAnimation*3.14f+3.14f)*0.5f+1.0f);

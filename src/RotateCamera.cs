@@ -15,12 +15,12 @@ public class RotateCamera : MonoBehaviour
     public virtual void Update ()
     {
         transform.position -= car.position;
-        // Per-frame yaw is the Vertical axis plus a constant 0.25 degrees, so the camera turns
-        // even with no input.
-        transform.Rotate(0, Input.GetAxis("Vertical"), 0);
+        // Per-frame yaw about the car is the Vertical axis plus a constant 0.25 degrees, so the
+        // camera turns even with no input.
+        transform.RotateAround(Vector3.zero, Vector3.up, Input.GetAxis("Vertical"));
         
         // Rotate camera around
-        transform.Rotate(0, 0.25f, 0);
+        transform.RotateAround(Vector3.zero, Vector3.up, 0.25f);
                   
         transform.position += car.position;
     }

@@ -100,11 +100,11 @@ public class RotateScript : MonoBehaviour{
 	public virtual void Start() {
 		PlayMusic(ambient, transform.position, 0.8f);
 		firstPos = transform.position;
-		myDetailTexture = txt01;
+		myDetailTexture = txt07;
 		float ay = 320;
-		Quaternion ata = transform.rotation;
+		Vector3 ata = transform.eulerAngles;
 		ata.y = ay;
-		transform.rotation = ata;
+		transform.eulerAngles = ata;
 	}
 	
 	/* UPDATE ====================================================== */

@@ -58,6 +58,17 @@ public class CarViewerTests
 	}
 
 	[Fact]
+	public void TheViewerOpensFacingThreeHundredTwentyDegreesOnPointSevenWhoseDetailThePreviewShows()
+	{
+		Play.Start(3);
+		Play.Type("wait 1");
+		Assert.Equal(0f, Turn(Quaternion.Euler(0f, 320f, 0f), Play.Find("Car").rotation), 2);
+		Assert.Equal(0.3f, Play.Shader("preview", "_UVScaleTranslate").w, 4);
+		Play.Type("wait 40", "click preview", "wait 1");
+		Assert.Contains(GUI.draws, draw => draw.StartsWith("texture txt07 "));
+	}
+
+	[Fact]
 	public void TheModelSpinsAfterAHundredIdleFramesAndADragTurnsItWithTheTiltHeldWithinTenDegrees()
 	{
 		Play.Start(3);

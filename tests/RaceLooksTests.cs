@@ -68,7 +68,9 @@ public class RaceLooksTests
 			Assert.Equal(car.position.y + 15f, film.position.y, 3);
 			Assert.True(Aim(film, car.position) < 0.5f);
 			Assert.True(Aim(orbit, car.position) < 0.5f);
+			Assert.Equal((float)System.Math.Sqrt(425), Vector3.Distance(orbit.position, car.position), 2);
 		}
+		Assert.True(Vector3.Angle(new Vector3(0f, 0f, -20f), orbit.localPosition - new Vector3(0f, 5f, 0f)) > 30f);
 		CarScript2.turbo = 1f;
 		Play.Type("wait 20");
 		Assert.True(((Camera)last.GetComponent(typeof(Camera))).fieldOfView > 85f);

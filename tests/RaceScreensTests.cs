@@ -150,7 +150,7 @@ public class RaceScreensTests
 		Play.Type("wait 50");
 		Assert.True(screen.obscuration.renderer.enabled);
 		Assert.Equal(0f, screen.quit.localScale.x);
-		Play.Type("wait 55");
+		Play.Type("wait 75");
 		Assert.True(screen.quit.localScale.x > 0f);
 		Assert.Equal(0f, screen.restart.localScale.x);
 		Play.Type("wait 100");
@@ -228,9 +228,11 @@ public class RaceScreensTests
 		Assert.True(Vector3.Distance(label, hud.pauseObj.localPosition) > 0.01f);
 		Play.Type("click resume", "wait 1");
 		Assert.False(hud.pauseObj.GetChild(0).renderer.enabled);
+		CarScript2.meters = 1234f;
 		CarScript2.progress = -0.1f;
 		Play.Type("wait 2");
 		Assert.False(hud.number4.renderer.enabled);
+		Assert.False(hud.number6.renderer.enabled);
 		Assert.False(hud.numberDot.renderer.enabled);
 	}
 

@@ -301,6 +301,24 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * Quaternion.Normalize(value); }
 		}
 
+		/// <summary>
+		/// The rotation as degrees about z, then x, then y, each read back from 0 to 360.
+		/// </summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				Vector3 f = forward;
+				return new Vector3(Degrees(Math.Asin(Math.Clamp(-f.y, -1f, 1f))), Degrees(Math.Atan2(f.x, f.z)), Degrees(Math.Atan2(right.y, up.y)));
+			}
+			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
+		}
+
+		private static float Degrees(double radians)
+		{
+			return (float)((radians / Math.PI * 180.0 + 360.0) % 360.0);
+		}
+
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -311,6 +329,17 @@ namespace UnityEngine
 		public void Rotate(float x, float y, float z)
 		{
 			localRotation = localRotation * Quaternion.Euler(x, y, z);
+		}
+
+		/// <summary>
+		/// Turns by angle degrees about the world axis through point, which carries its position
+		/// round too.
+		/// </summary>
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion turn = Quaternion.AngleAxis(angle, axis);
+			position = point + turn * (position - point);
+			rotation = turn * rotation;
 		}
 
 		/// <summary>
